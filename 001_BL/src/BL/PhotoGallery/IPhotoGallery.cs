@@ -1,0 +1,27 @@
+using DL;
+
+public enum EnumPhotoGallery
+{
+    All,
+    OnlyPublish,
+    OnlyNoPublish
+}
+
+namespace BL.PhotoGallery
+{
+    public interface IPhotoGallery
+    {
+        /// <summary>
+        /// Сохранить фотографию
+        /// </summary>
+        /// <param name="photo">Фото</param>
+        void savePhoto(byte[] photo, string fileType);
+
+        /// <summary>
+        /// Получить html модели Галереи
+        /// </summary>
+        /// <param name="publish"></param>
+        /// <returns></returns>
+        string getHtmlModelGallery(EnumPhotoGallery publish);
+    }
+}

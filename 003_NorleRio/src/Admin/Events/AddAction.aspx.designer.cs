@@ -1,0 +1,5 @@
+namespace NorleRio.Admin.Action {
+    public partial class WebForm2 {
+        protected global::NorleRio.Controls.ControlAction ControlAction;
+    }
+}

@@ -1,0 +1,6 @@
+namespace NorleRio.Articles {
+    public partial class WebForm1 {
+        protected global::System.Web.UI.WebControls.SqlDataSource SqlDataSource1;
+        protected global::System.Web.UI.WebControls.GridView GridView1;
+    }
+}

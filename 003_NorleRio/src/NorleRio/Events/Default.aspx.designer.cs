@@ -1,0 +1,6 @@
+namespace NorleRio.Events {
+    public partial class WebForm2 {
+        protected global::System.Web.UI.WebControls.SqlDataSource SqlDataSource1;
+        protected global::System.Web.UI.WebControls.GridView GridView1;
+    }
+}

@@ -1,0 +1,20 @@
+namespace NorleRio.Events
+{
+    using System;
+    using System.Web;
+    using System.Web.Security;
+    using System.Web.UI;
+    using System.Web.UI.HtmlControls;
+    using System.Web.UI.WebControls;
+    using System.Data.SqlClient;
+    using BL;
+
+    public partial class NMPEvents : System.Web.UI.MasterPage
+    {
+
+        protected void Page_Load(object sender, EventArgs e)
+        {
+
+        }
+    }// end npmevents
+}// end namespacem
