@@ -44,7 +44,7 @@ namespace BL
         /// <returns></returns>
         private string eventDirectory(string nameEvent)
         {
-            string directory = rootDirectory + Diacritics.RemoveDiacritics(nameEvent) + "\\";
+            string directory = rootDirectory + Diacritics.RemoveDiacritics(nameEvent) + Path.DirectorySeparatorChar;
             string basePath = Path.GetFullPath(string.IsNullOrEmpty(rootDirectory) ? "." : rootDirectory);
             if (!basePath.EndsWith(Path.DirectorySeparatorChar.ToString()))
                 basePath += Path.DirectorySeparatorChar;

@@ -4,7 +4,9 @@ public enum EnumPhotoGallery
 {
     All,
     OnlyPublish,
-    OnlyNoPublish
+    OnlyNoPublish,
+    RANDOM,
+    ProfileDetail
 }
 
 namespace BL.PhotoGallery
