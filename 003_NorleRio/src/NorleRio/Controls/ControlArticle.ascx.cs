@@ -42,6 +42,7 @@ namespace NorleRio.Controls {
             }
             this.CheckBoxIsPublished.Visible = true;
             this.ImageArticle.Visible = true;
+            this.FileUploadArticleImage.Visible = true;
             this.ImageArticle.ImageUrl = NorleRio.Articles.WebForm1.GetUrlImage(articleManagemant.getNameArticle(), articleManagemant.getImageArticle());
             if (!this.Page.IsPostBack) {
                 this.TextBoxArticleName.Text = articleManagemant.getNameArticle();

@@ -1,0 +1,1 @@
+<%@ Page Language="C#" Inherits="NorleRio.Admin.Action.WebForm1" %>

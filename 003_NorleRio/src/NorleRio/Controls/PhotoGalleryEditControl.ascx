@@ -1,0 +1,2 @@
+<%@ Control Language="C#" Inherits="NorleRio.Controls.PhotoGalleryEditControl" %>
+<div class="gallery-edit"></div>
