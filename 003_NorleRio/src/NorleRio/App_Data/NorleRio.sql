@@ -43,7 +43,8 @@ CREATE TABLE CTProfile (
     Logo nvarchar(256) NULL,
     ProfileDescription nvarchar(max) NULL,
     HomePage nvarchar(256) NULL,
-    CategorieId int NOT NULL
+    CategorieId int NOT NULL,
+    Registered datetime NOT NULL DEFAULT (GETDATE())
 );
 
 INSERT INTO CategorieMA (MAId, NameMA) VALUES (1, N'Karate');
