@@ -1,6 +1,7 @@
 #!/usr/bin/env bash
 # Builds NorleRio and runs it on 127.0.0.1: the SQL Server stand-in, Mono's FastCGI server with a
 # copy of the web root, and nginx in front.
+#   ./norlerio.sh build   builds the site (into its web root's bin/) and the SQL Server stand-in
 #   ./norlerio.sh start   serves the site until Ctrl-C; data and uploads stay in .run/site
 #   ./norlerio.sh test    runs the tests against a fresh site on free ports, then stops it
 # Ports: NORLERIO_HTTP_PORT (8080), NORLERIO_FASTCGI_PORT (9000), NORLERIO_SQL_PORT (14330).
@@ -8,10 +9,12 @@ set -euo pipefail
 cd "$(dirname "$0")"
 root=$PWD
 pids=()
+scratch=
 
 stop() {
     for pid in "${pids[@]}"; do kill "$pid" 2>/dev/null || true; done
     wait 2>/dev/null || true
+    if [ -n "$scratch" ]; then rm -rf "$scratch"; fi
 }
 trap stop EXIT
 
@@ -71,6 +74,9 @@ CONF
 }
 
 case "${1:-}" in
+    build)
+        build
+        ;;
     start)
         build
         http=${NORLERIO_HTTP_PORT:-8080}
@@ -81,13 +87,13 @@ case "${1:-}" in
     test)
         build
         dotnet build tests/NorleRio.Tests -nologo -v q
-        dir=$(mktemp -d)
+        scratch=$(mktemp -d)
         http=$(free_port)
-        serve "$dir" "$http" "$(free_port)" "$(free_port)"
-        NORLERIO_URL="http://127.0.0.1:$http/" NORLERIO_WWW="$dir/www" dotnet test tests/NorleRio.Tests --no-build -nologo
+        serve "$scratch" "$http" "$(free_port)" "$(free_port)"
+        NORLERIO_URL="http://127.0.0.1:$http/" dotnet test tests/NorleRio.Tests --no-build -nologo
         ;;
     *)
-        echo "usage: $0 start|test" >&2
+        echo "usage: $0 build|start|test" >&2
         exit 2
         ;;
 esac

@@ -37,17 +37,16 @@ namespace NorleRio.Controls {
         /// <param name="id">Identifikator clanku.</param>
         public void editArticle(Guid id) {
             articleId = id;
-            if (!articleManagemant.isArticle(id)) {
-                Response.Redirect("~/Admin/ArticleManagemant/ListArticles.aspx");
-            }
             this.CheckBoxIsPublished.Visible = true;
-            this.ImageArticle.Visible = true;
             this.FileUploadArticleImage.Visible = true;
-            this.ImageArticle.ImageUrl = NorleRio.Articles.WebForm1.GetUrlImage(articleManagemant.getNameArticle(), articleManagemant.getImageArticle());
-            if (!this.Page.IsPostBack) {
-                this.TextBoxArticleName.Text = articleManagemant.getNameArticle();
-                this.LiteEditorControl.Content = articleManagemant.getTextArticle();
-                this.CheckBoxIsPublished.Checked = articleManagemant.getIsPublishedArticle();
+            if (articleManagemant.isArticle(id)) {
+                this.ImageArticle.Visible = true;
+                this.ImageArticle.ImageUrl = NorleRio.Articles.WebForm1.GetUrlImage(articleManagemant.getNameArticle(), articleManagemant.getImageArticle());
+                if (!this.Page.IsPostBack) {
+                    this.TextBoxArticleName.Text = articleManagemant.getNameArticle();
+                    this.LiteEditorControl.Content = articleManagemant.getTextArticle();
+                    this.CheckBoxIsPublished.Checked = articleManagemant.getIsPublishedArticle();
+                }
             }
         }
 
@@ -64,7 +63,6 @@ namespace NorleRio.Controls {
                 Response.Redirect("~/Admin/ArticleManagemant/ListArticles.aspx");
             }
             if (typeManagemant == TypeManagemant.Edit) {
-                articleManagemant.isArticle(articleId);
                 articleManagemant.setArticleId(articleId);
                 articleManagemant.setNameArticle(TextBoxArticleName.Text);
                 articleManagemant.setTextArticle(LiteEditorControl.Content);
