@@ -18,49 +18,45 @@ sealed class TdsReader
     public byte[] Bytes(int n) { var b = d.AsSpan(Pos, n).ToArray(); Pos += n; return b; }
     public string Unicode(int chars) => Encoding.Unicode.GetString(Bytes(chars * 2));
 
-    // TYPE_INFO: the type byte and, per type, its length, precision/scale and collation.
-    public (byte Type, int Length, byte Scale) ReadTypeInfo()
+    // TYPE_INFO of the types the client sends: the type byte and, per type, its length and collation.
+    public (byte Type, int Length) ReadTypeInfo()
     {
         byte t = U8();
         switch (t)
         {
-            case 0x1F: return (t, 0, 0);
-            case 0x30: case 0x32: return (t, 1, 0);
-            case 0x34: return (t, 2, 0);
-            case 0x38: case 0x3A: case 0x3B: case 0x7A: return (t, 4, 0);
-            case 0x3C: case 0x3D: case 0x3E: case 0x7F: return (t, 8, 0);
-            case 0x24: case 0x26: case 0x68: case 0x6D: case 0x6E: case 0x6F: return (t, U8(), 0);
-            case 0x6A: case 0x6C: { int len = U8(); U8(); return (t, len, U8()); }
-            case 0x28: return (t, 0, 0);
-            case 0x29: case 0x2A: case 0x2B: return (t, 0, U8());
-            case 0xA5: case 0xAD: return (t, U16(), 0);
-            case 0xA7: case 0xAF: case 0xE7: case 0xEF: { int len = U16(); Pos += 5; return (t, len, 0); }
-            case 0x22: return (t, I32(), 0);
-            case 0x23: case 0x63: { int len = I32(); Pos += 5; return (t, len, 0); }
+            case 0x1F: return (t, 0);
+            case 0x30: case 0x32: return (t, 1);
+            case 0x34: return (t, 2);
+            case 0x38: case 0x3A: case 0x3B: return (t, 4);
+            case 0x3D: case 0x3E: case 0x7F: return (t, 8);
+            case 0x24: case 0x26: case 0x68: case 0x6D: case 0x6F: return (t, U8());
+            case 0xA5: case 0xAD: return (t, U16());
+            case 0xA7: case 0xAF: case 0xE7: case 0xEF: { int len = U16(); Pos += 5; return (t, len); }
+            case 0x22: return (t, I32());
+            case 0x23: case 0x63: { int len = I32(); Pos += 5; return (t, len); }
             default: throw new NotSupportedException("TDS type 0x" + t.ToString("X2"));
         }
     }
 
-    public object ReadValue((byte Type, int Length, byte Scale) ti)
+    public object ReadValue((byte Type, int Length) ti)
     {
         byte t = ti.Type;
         switch (t)
         {
             case 0x1F: return null;
-            case 0x30: case 0x32: case 0x34: case 0x38: case 0x3A: case 0x3B: case 0x7A:
-            case 0x3C: case 0x3D: case 0x3E: case 0x7F:
-                return Decode(t, Bytes(ti.Length), ti.Scale);
+            case 0x30: case 0x32: case 0x34: case 0x38: case 0x3A: case 0x3B: case 0x3D: case 0x3E: case 0x7F:
+                return Decode(t, Bytes(ti.Length));
             case 0xA5: case 0xAD: case 0xA7: case 0xAF: case 0xE7: case 0xEF:
                 if (ti.Length == 0xFFFF)
                     return ReadPlp(t);
                 int len = U16();
-                return len == 0xFFFF ? null : Decode(t, Bytes(len), 0);
+                return len == 0xFFFF ? null : Decode(t, Bytes(len));
             case 0x22: case 0x23: case 0x63:
                 int longLen = I32();
-                return longLen == -1 ? null : Decode(t, Bytes(longLen), 0);
+                return longLen == -1 ? null : Decode(t, Bytes(longLen));
             default:
                 int n = U8();
-                return n == 0 ? null : Decode(t, Bytes(n), ti.Scale);
+                return n == 0 ? null : Decode(t, Bytes(n));
         }
     }
 
@@ -73,10 +69,10 @@ sealed class TdsReader
         var data = new MemoryStream();
         for (int chunk = I32(); chunk != 0; chunk = I32())
             data.Write(Bytes(chunk));
-        return Decode(t, data.ToArray(), 0);
+        return Decode(t, data.ToArray());
     }
 
-    static object Decode(byte t, byte[] b, byte scale)
+    static object Decode(byte t, byte[] b)
     {
         switch (t)
         {
@@ -86,29 +82,12 @@ sealed class TdsReader
                 return b[0] != 0;
             case 0x3B: case 0x3E: case 0x6D:
                 return b.Length == 4 ? BitConverter.ToSingle(b) : BitConverter.ToDouble(b);
-            case 0x3C: case 0x7A: case 0x6E:
-                return b.Length == 4 ? BitConverter.ToInt32(b) / 10000m : ((long)BitConverter.ToInt32(b) << 32 | BitConverter.ToUInt32(b, 4)) / 10000m;
             case 0x3A: case 0x3D: case 0x6F:
                 if (b.Length == 4)
                     return new DateTime(1900, 1, 1).AddDays(BitConverter.ToUInt16(b)).AddMinutes(BitConverter.ToUInt16(b, 2));
                 return new DateTime(1900, 1, 1).AddDays(BitConverter.ToInt32(b)).AddTicks(BitConverter.ToUInt32(b, 4) * TimeSpan.TicksPerSecond / 300);
             case 0x24:
                 return new Guid(b);
-            case 0x6A: case 0x6C:
-                var magnitude = new byte[16];
-                Array.Copy(b, 1, magnitude, 0, b.Length - 1);
-                return new decimal(BitConverter.ToInt32(magnitude), BitConverter.ToInt32(magnitude, 4), BitConverter.ToInt32(magnitude, 8), b[0] == 0, scale);
-            case 0x28:
-                return new DateTime(0).AddDays(b[0] | b[1] << 8 | b[2] << 16);
-            case 0x29: case 0x2A: case 0x2B:
-                int timeLength = scale <= 2 ? 3 : scale <= 4 ? 4 : 5;
-                long time = 0;
-                for (int i = timeLength - 1; i >= 0; i--)
-                    time = time << 8 | b[i];
-                long ticks = time * (long)Math.Pow(10, 7 - scale);
-                if (t == 0x29)
-                    return new TimeSpan(ticks);
-                return new DateTime(0).AddDays(b[timeLength] | b[timeLength + 1] << 8 | b[timeLength + 2] << 16).AddTicks(ticks);
             case 0xE7: case 0xEF: case 0x63:
                 return Encoding.Unicode.GetString(b);
             case 0xA7: case 0xAF: case 0x23:
