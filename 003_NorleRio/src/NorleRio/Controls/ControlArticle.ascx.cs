@@ -95,8 +95,9 @@ namespace NorleRio.Controls {
                 return false;
             }
             string rootDirectory = Server.MapPath(articlesRootDirectory);
-            DirectoryFile df = new DirectoryFile(rootDirectory, Path.Combine(rootDirectory, Diacritics.RemoveDiacritics(TextBoxArticleName.Text)) + Path.DirectorySeparatorChar);
-            df.createWorkDirectory(Diacritics.RemoveDiacritics(TextBoxArticleName.Text));
+            string folder = Diacritics.RemoveDiacritics(TextBoxArticleName.Text);
+            DirectoryFile df = new DirectoryFile(rootDirectory, Path.Combine(rootDirectory, folder) + Path.DirectorySeparatorChar);
+            df.createWorkDirectory(folder);
             string fileName = Guid.NewGuid().ToString() + "." + format;
             byte[] data = new byte[image.ContentLength];
             image.InputStream.Read(data, 0, image.ContentLength);
