@@ -36,9 +36,15 @@ namespace BL
 			scmd.Parameters.AddWithValue("@Text", article.Text);
 			scmd.Parameters.AddWithValue("@Image", article.PathImage == null ? string.Empty : article.PathImage);
 			scmd.Parameters.AddWithValue("@ArticleId", article.ArticleId);
-			conn.Open();
-			scmd.ExecuteNonQuery();
-			conn.Close();
+			try
+			{
+				conn.Open();
+				scmd.ExecuteNonQuery();
+			}
+			finally
+			{
+				conn.Close();
+			}
 		}
 		//=========================================
 		public void addArticle(string name, string text, string autor)
@@ -161,29 +167,35 @@ namespace BL
 			}
 
 			//execute query
-			conn.Open();
-			SqlDataReader reader = scmd.ExecuteReader();
-			while (reader.Read())
+			try
 			{
-                //All variable
-				Guid vArticleId = (Guid)reader["ArticleId"];
-				DateTime vCreated = (DateTime)reader["Created"];
-				Guid vUserId = (Guid)reader["UserId"];
-				bool vPublish; 
-                    if (reader.IsDBNull(2)) vPublish = false; 
-                    else vPublish = (bool)reader["Publish"];
-				string vImage;
-                    if (reader.IsDBNull(6)) vImage = null; 
-                    else vImage = (string)reader["Image"];
-				string vText = (string)reader["Text"];
+				conn.Open();
+				SqlDataReader reader = scmd.ExecuteReader();
+				while (reader.Read())
+				{
+	                //All variable
+					Guid vArticleId = (Guid)reader["ArticleId"];
+					DateTime vCreated = (DateTime)reader["Created"];
+					Guid vUserId = (Guid)reader["UserId"];
+					bool vPublish; 
+	                    if (reader.IsDBNull(2)) vPublish = false; 
+	                    else vPublish = (bool)reader["Publish"];
+					string vImage;
+	                    if (reader.IsDBNull(6)) vImage = null; 
+	                    else vImage = (string)reader["Image"];
+					string vText = (string)reader["Text"];
 
-				//watching query name&id
-				article = new Article(vArticleId, (string)reader["Name"], vPublish, vText, vImage);
-                article.Created = vCreated;
-				article.UserId = vUserId;
+					//watching query name&id
+					article = new Article(vArticleId, (string)reader["Name"], vPublish, vText, vImage);
+	                article.Created = vCreated;
+					article.UserId = vUserId;
+				}
+				reader.Close();
 			}
-			reader.Close();
-			conn.Close();
+			finally
+			{
+				conn.Close();
+			}
 		}
 
 

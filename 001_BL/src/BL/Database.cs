@@ -51,6 +51,7 @@ namespace BL
             catch (SqlException ex)
             {
                 ErrLog.writeError(ex);
+                throw;
             }
             finally
             {
@@ -74,16 +75,22 @@ namespace BL
 
             string userName = string.Empty;
 
-            conn.Open();
-            SelectCommand.Parameters.AddWithValue("@userId", userGuid);
-            SqlDataReader dr = SelectCommand.ExecuteReader();
-
-            while (dr.Read())
+            try
             {
-                userName = dr.GetString(0);
+                conn.Open();
+                SelectCommand.Parameters.AddWithValue("@userId", userGuid);
+                SqlDataReader dr = SelectCommand.ExecuteReader();
+
+                while (dr.Read())
+                {
+                    userName = dr.GetString(0);
+                }
+                dr.Close();
             }
-            dr.Close();
-            conn.Close();
+            finally
+            {
+                conn.Close();
+            }
 
             return userName;
         }

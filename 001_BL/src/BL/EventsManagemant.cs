@@ -84,7 +84,7 @@ namespace BL
                     conn.Close(); return true;
                 }
             }
-            catch (SqlException) { }
+            catch (SqlException) { throw; }
             finally
             {
                 conn.Close();
@@ -167,7 +167,7 @@ namespace BL
                 conn.Open();
                 sqlcomm.ExecuteNonQuery();
             }
-            catch (SqlException) { }
+            catch (SqlException) { throw; }
             finally
             {
                 conn.Close();
@@ -192,6 +192,11 @@ namespace BL
         public void changeEvent(Guid guid, string Name, string Text, byte[] image, string imageType, DateTime DateEventStart,
              DateTime DateEventEnd, bool IsPublished)
         {
+            //при смене имени папка с картинкой переходит к новому имени
+            string oldName = SelectNameFromDatabase(guid);
+            if (!string.IsNullOrEmpty(oldName) && Directory.Exists(eventDirectory(oldName)) && !Directory.Exists(eventDirectory(Name)))
+                Directory.Move(eventDirectory(oldName), eventDirectory(Name));
+
             if (image != null && !string.IsNullOrEmpty(imageType))
             {
                 checkImageType(imageType);
@@ -224,9 +229,16 @@ namespace BL
                 sqlcomm.Parameters.AddWithValue("@dateEventEnd", DateEventEnd);
                 sqlcomm.Parameters.AddWithValue("@eventId", guid);
 
-                conn.Open();
-                sqlcomm.ExecuteNonQuery();
-                conn.Close();
+                try
+                {
+                    conn.Open();
+                    sqlcomm.ExecuteNonQuery();
+                    conn.Close();
+                }
+                finally
+                {
+                    conn.Close();
+                }
             }
             else
             {
@@ -242,9 +254,16 @@ namespace BL
                 sqlcomm.Parameters.AddWithValue("@dateEventEnd", DateEventEnd);
                 sqlcomm.Parameters.AddWithValue("@eventId", guid);
 
-                conn.Open();
-                sqlcomm.ExecuteNonQuery();
-                conn.Close();
+                try
+                {
+                    conn.Open();
+                    sqlcomm.ExecuteNonQuery();
+                    conn.Close();
+                }
+                finally
+                {
+                    conn.Close();
+                }
             }
 
         }
@@ -282,7 +301,7 @@ namespace BL
                 conn.Open();
                 res = (string)sqlcomm.ExecuteScalar();
             }
-            catch (SqlException) { }
+            catch (SqlException) { throw; }
             finally
             {
                 conn.Close();

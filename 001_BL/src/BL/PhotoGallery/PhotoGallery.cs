@@ -100,7 +100,9 @@ namespace BL.PhotoGallery
             catch (SqlException ex)
             {
                 ErrLog.writeError(ex);
-                
+                //фото без записи в базе не остается
+                dFile.deleteFileInWorkDirectory(guid + "." + fileType);
+                throw;
             }
             finally
             {
@@ -131,11 +133,11 @@ namespace BL.PhotoGallery
                     break;
                 case EnumPhotoGallery.OnlyPublish:
                     queryString =
-                "SELECT PhotoId, type FROM Photos WHERE UserId = @userId AND (Publish is not null OR Publish <> 1)";
+                "SELECT PhotoId, type FROM Photos WHERE UserId = @userId AND Publish = 1";
                     break;
                 case EnumPhotoGallery.OnlyNoPublish:
                     queryString =
-                "SELECT PhotoId, type FROM Photos WHERE UserId = @userId AND (Publish is null OR Publish = 1)";
+                "SELECT PhotoId, type FROM Photos WHERE UserId = @userId AND (Publish is null OR Publish <> 1)";
                     break;
                 default:
                     queryString =
@@ -148,21 +150,28 @@ namespace BL.PhotoGallery
             scmd.Parameters.AddWithValue("@userId", uid);
 
             //execute query			
-            conn.Open();
-            SqlDataReader dr = scmd.ExecuteReader();
-            
-            List<string> listPhots = new List<string>();
-            for (int i = 0; dr.Read(); i++)
+            try
             {
-                Guid guid = dr.GetGuid(0);
-                string type = dr.GetString(1);
+                conn.Open();
+                SqlDataReader dr = scmd.ExecuteReader();
+            
+                List<string> listPhots = new List<string>();
+                for (int i = 0; dr.Read(); i++)
+                {
+                    Guid guid = dr.GetGuid(0);
+                    string type = dr.GetString(1);
 
-                listPhots.Add(guid.ToString() + "." + type);
+                    listPhots.Add(guid.ToString() + "." + type);
+                }
+                dr.Close();
+                conn.Close();
+
+                return listPhots;
             }
-            dr.Close();
-            conn.Close();
-
-            return listPhots;
+            finally
+            {
+                conn.Close();
+            }
         }
 
         
@@ -182,6 +191,7 @@ namespace BL.PhotoGallery
             }
 
             string model = "<ul>";
+            string htmlUserName = System.Net.WebUtility.HtmlEncode(userName);
 
             string nameFileWhithExtansion;
             foreach (string namePhoto in namesPhots)
@@ -189,10 +199,10 @@ namespace BL.PhotoGallery
                 nameFileWhithExtansion = namePhoto;
 
                 model += "<li>";
-                model += "<a href=\"../images/photos/" + userName + "/" + nameFileWhithExtansion + "\">";
-                model += "<img src=\"../images/photos/" + userName + "/" + nameFileWhithExtansion + "\" ";
+                model += "<a href=\"../images/photos/" + htmlUserName + "/" + nameFileWhithExtansion + "\">";
+                model += "<img src=\"../images/photos/" + htmlUserName + "/" + nameFileWhithExtansion + "\" ";
                 model += "width=\""+imgSize+"\" height=\""+imgSize+"\" ";
-                model += "alt=\"" + userName + "\" />";
+                model += "alt=\"" + htmlUserName + "\" />";
                 model += "</a>";
                 model += "</li>";
             }

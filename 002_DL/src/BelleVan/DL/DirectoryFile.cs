@@ -16,6 +16,10 @@ namespace DL
             // указанные в конструкторе пути записываются в локальные переменные
             this.rootDirectory = rootDirectory;
             this.workDirectory = workDirectory;
+            // рабочий каталог, выходящий за пределы корневого каталога, не допускается
+            string baseDirectory = Path.GetFullPath(rootDirectory).TrimEnd(Path.DirectorySeparatorChar, Path.AltDirectorySeparatorChar) + Path.DirectorySeparatorChar;
+            if (!(Path.GetFullPath(workDirectory).TrimEnd(Path.DirectorySeparatorChar, Path.AltDirectorySeparatorChar) + Path.DirectorySeparatorChar).StartsWith(baseDirectory, StringComparison.Ordinal))
+                throw new ArgumentException("Рабочий каталог указывает за пределы корневого каталога.", "workDirectory");
         }
 
         /// <summary>
@@ -93,8 +97,14 @@ namespace DL
             if (file == null) return;
 
             FileStream f = new FileStream(getPathInWorkDirectory(fileName), FileMode.CreateNew);
-            f.Write(file, 0, file.Length);
-            f.Close();
+            try
+            {
+                f.Write(file, 0, file.Length);
+            }
+            finally
+            {
+                f.Close();
+            }
         }
 
         /// <summary>
