@@ -76,11 +76,13 @@ public class ClubTests
     }
 
     [Fact]
-    public void ClubProfileChange_RefusesALogoOver200kB_AndTurnsAwayOtherUsers()
+    public void ClubProfileChange_RefusesALogoOver200kBOrNotAnImage_AndTurnsAwayOtherUsers()
     {
         string club = "Klub " + Browser.NewName("big"), change = "ClubTeam/ProfileChange.aspx?CTProfile=" + club;
         var b = RegisterClub(Browser.Registered(Browser.NewName("big")), club);
         b.Get(change).Click("LinkButtonLoadAvatar", ("FileUploadNewLogo", Image(200001)));
+        Assert.Contains("images/default_logo.png", b.Get("ClubTeam/Profile.aspx?CTProfile=" + club).Html);
+        b.Get(change).Click("LinkButtonLoadAvatar", ("FileUploadNewLogo", new Upload("logo.txt", Browser.Png(), "text/plain")));
         Assert.Contains("images/default_logo.png", b.Get("ClubTeam/Profile.aspx?CTProfile=" + club).Html);
 
         var other = Browser.Registered(Browser.NewName("other")).Get(change);

@@ -40,11 +40,12 @@ public class NewsTests
         Assert.Contains("ButtonDeleteImage", admin.Html);
         Assert.DoesNotContain(name, new Browser().Get("Events/Default.aspx").Html);
 
-        admin.Submit("ButtonSave", ("CheckBoxIsPublished", "on"));
+        name += "b";
+        admin.Submit("ButtonSave", ("CheckBoxIsPublished", "on"), ("TextBoxActionName", name));
         string image = Regex.Match(new Browser().Get("Events/Event.aspx?id=" + id).Html, "images/events/" + name + "/[0-9a-f-]{36}\\.png").Value;
         Assert.Equal(System.Net.HttpStatusCode.OK, admin.Status(image));
 
-        admin.Get("Admin/Events/EditAction.aspx?id=" + id).Submit("ButtonDeleteImage");
+        admin.Get("Admin/Events/EditAction.aspx?id=" + id).Submit("ButtonDeleteImage", ("TextBoxDateActionEnd", ""));
         Assert.Contains("images/default_event.png", new Browser().Get("Events/Event.aspx?id=" + id).Html);
         Assert.Equal(System.Net.HttpStatusCode.NotFound, admin.Status(image));
 
@@ -57,7 +58,10 @@ public class NewsTests
     public void AdminEvents_RefuseAnImageOver100kB()
     {
         string name = Browser.NewName("Velky");
-        Assert.Equal("", AddEvent(Browser.Admin(), name, Image(100001)));
+        var admin = Browser.Admin();
+        Assert.Equal("", AddEvent(admin, name, Image(100001)));
+        Assert.Contains("Maximální povolená velikost obrázku je do 100kB", admin.Html);
+        Assert.Contains("value=\"" + name + "\"", admin.Html);
     }
 
     [Fact]

@@ -19,6 +19,14 @@ public class ProfileTests
         var other = new Browser().Get("User/UserProfile.aspx?User=" + name);
         Assert.Contains(">" + name + "<", other.Html);
         Assert.DoesNotContain("UserProfileChange.aspx", other.Html);
+
+        string ampersand = Browser.NewName("tom&jerry"), query = "?User=" + Uri.EscapeDataString(ampersand);
+        Browser.Registered(ampersand).Get("User/UserProfileChange.aspx" + query).Click("LinkButtonPhotoGalleryAddPhoto")
+            .Submit("ButtonLoadNewFoto", ("FileUploadNewFoto", Image()));
+        var gallery = new Browser().Get("User/UserProfile.aspx" + query);
+        Assert.Contains("alt=\"" + ampersand.Replace("&", "&amp;") + "\"", gallery.Html);
+        Assert.DoesNotContain(ampersand, gallery.Html);
+        Assert.DoesNotContain(ampersand, new Browser().Get("Default.aspx").Html);
     }
 
     [Fact]
@@ -42,11 +50,15 @@ public class ProfileTests
     }
 
     [Fact]
-    public void ProfileChange_RefusesAnAvatarOver200kB()
+    public void ProfileChange_RefusesAnAvatarOver200kBOrNotAnImage()
     {
         string name = Browser.NewName("big");
         var b = Browser.Registered(name).Get("User/UserProfileChange.aspx?User=" + name);
         b.Submit("ButtonSendPhoto", ("FileUploadNewAvatar", Image(200001)));
+        Assert.Contains("images/default_avatar.png", b.Get("User/UserProfile.aspx?User=" + name).Html);
+
+        b.Get("User/UserProfileChange.aspx?User=" + name).Submit("ButtonSendPhoto", ("FileUploadNewAvatar", new Upload("avatar.txt", Browser.Png(), "text/plain")));
+        Assert.Contains("Podporované formáty: gif, jpg, png a bmp.", b.Html);
         Assert.Contains("images/default_avatar.png", b.Get("User/UserProfile.aspx?User=" + name).Html);
     }
 

@@ -18,7 +18,7 @@ namespace NorleRio.Controls {
 
         #region Variable
         private IEventsManagemant actionManagemant;
-        private static TypeEvents typeEvents;
+        private TypeEvents typeEvents;
         #endregion
 
         #region Init Variable
@@ -121,6 +121,9 @@ namespace NorleRio.Controls {
             }
             catch (FormatException) {
                 string item = (string)this.TextBoxDateActionEnd.Text;
+                //datum konce akce neni vyplneno
+                if (item == string.Empty)
+                    return;
                 string tmp = string.Empty;
                 int[] datum = new int[3];
                 int i = 0;
@@ -151,26 +154,27 @@ namespace NorleRio.Controls {
         /// <param name="e"></param>
         protected void ButtonSave_Click(object sender, EventArgs e) {
             if (typeEvents == TypeEvents.Add) {
-                AddEditNewAction();
-                Response.Redirect("~/Admin/Events/ListAction.aspx");
+                if (AddEditNewAction())
+                    Response.Redirect("~/Admin/Events/ListAction.aspx");
             }
             if (typeEvents == TypeEvents.Edit) {
-                AddEditNewAction();
-                Response.Redirect("~/Admin/Events/EditAction.aspx?id=" + Request.QueryString["id"]);
+                if (AddEditNewAction())
+                    Response.Redirect("~/Admin/Events/EditAction.aspx?id=" + Request.QueryString["id"]);
             }
         }
 
         /// <summary>
         /// Metoda na pridani nebo zmenu akce.
         /// </summary>
-        private void AddEditNewAction(){
+        private bool AddEditNewAction(){
             if (this.FileUploadActionImage.HasFile) {
                 System.Web.HttpPostedFile hpfImageActionLook = this.FileUploadActionImage.PostedFile;
                 int imageSizecontentLength = this.FileUploadActionImage.PostedFile.ContentLength;
                 if (imageSizecontentLength > 100000) {
                     //překontrolovat velikost fotky
                     ValidatorFileUpload.ErrorMessage = "Maximální povolená velikost obrázku je do 100kB";
-                    return;
+                    ValidatorFileUpload.IsValid = false;
+                    return false;
                 }
                 byte[] myBLobArray = new byte[hpfImageActionLook.ContentLength];
                 hpfImageActionLook.InputStream.Read(myBLobArray, 0, hpfImageActionLook.ContentLength);
@@ -206,6 +210,7 @@ namespace NorleRio.Controls {
                     actionManagemant.changeEvent(myGuid, TextBoxActionName.Text, LiteEditorControl.Content, null, string.Empty, CalendarExt.SelectedDate.GetValueOrDefault(), CalendarExtender1.SelectedDate.GetValueOrDefault(), CheckBoxIsPublished.Checked);
                 }
             }
+            return true;
         }
 
         /// <summary>

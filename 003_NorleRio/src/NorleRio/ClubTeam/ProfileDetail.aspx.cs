@@ -39,7 +39,7 @@ namespace NorleRio.ClubTeam {
             ContentPlaceHolder ctMain = (ContentPlaceHolder)Master.Master.FindControl("ContentPlaceHolder1");
             if (ctMain != null) {
                 Label LabelProfileName = (Label)ctMain.FindControl("LabelProfileName");
-                LabelProfileName.Text = Request.QueryString["CTProfile"];
+                LabelProfileName.Text = HttpUtility.HtmlEncode(Request.QueryString["CTProfile"]);
             }
         }
         
@@ -75,7 +75,7 @@ namespace NorleRio.ClubTeam {
                     this.LabelStyle.Text = styleMA;
             }
             catch (SqlException) {
-
+                throw;
             }
             finally {
                 conn.Close();

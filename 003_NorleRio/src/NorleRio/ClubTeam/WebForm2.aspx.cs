@@ -96,11 +96,12 @@ namespace NorleRio.ClubTeam
             {
                 if (FileUploadNewLogo.HasFile)
                 {
+                    ValidatorFileUpload.Validate();
                     if (FileUploadNewLogo.PostedFile.ContentLength > 200000)
                     {
                         ValidatorFileUpload.ErrorMessage = "Maximální povolená velikost obrázku je do 200kB";
                     }
-                    else
+                    else if (ValidatorFileUpload.IsValid)
                     {
                         string fileName = Path.GetFileName(FileUploadNewLogo.FileName);
                         string extension = "";
@@ -358,6 +359,7 @@ namespace NorleRio.ClubTeam
                 }
                 catch (SqlException)
                 {
+                    throw;
                 }
                 finally
                 {
@@ -405,6 +407,7 @@ namespace NorleRio.ClubTeam
             }
             catch (SqlException)
             {
+                throw;
             }
             finally
             {

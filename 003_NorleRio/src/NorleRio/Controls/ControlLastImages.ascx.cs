@@ -25,6 +25,8 @@ namespace NorleRio.Controls
             SqlCommand cmd = new SqlCommand(sql, conn);
             conn.Open();
             SqlDataReader reader = cmd.ExecuteReader();
+            reader.Close();
+            conn.Close();
 
             ConnectJS();
         }

@@ -7,7 +7,7 @@
     <ItemTemplate>
         <li>
             <asp:Image runat="server" ImageUrl='<%# getAvatarPath() %>' AlternateText='<%# Eval("UserName") %>' />
-            <asp:HyperLink runat="server" NavigateUrl='<%# "~/User/UserProfile.aspx?User=" + Eval("UserName") %>' Text='<%# Eval("UserName") %>' />
+            <asp:HyperLink runat="server" NavigateUrl='<%# "~/User/UserProfile.aspx?User=" + Eval("UserName") %>' Text='<%# HttpUtility.HtmlEncode((string)Eval("UserName")) %>' />
         </li>
     </ItemTemplate>
 </asp:ListView>

@@ -28,7 +28,7 @@ namespace NorleRio {
         private void WriteUserProfile(MembershipUser user) {
             if (user == null)
                 return;
-            this.LabelUserName.Text = user.UserName;
+            this.LabelUserName.Text = HttpUtility.HtmlEncode(user.UserName);
             Page.Title += " " + HttpContext.Current.User.Identity.Name;
         }
     }

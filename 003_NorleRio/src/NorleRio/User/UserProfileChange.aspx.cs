@@ -176,6 +176,11 @@ namespace NorleRio.User
                 else
                 {
                     // Check image format
+                    ValidatorFileUpload.Validate();
+                    if (!ValidatorFileUpload.IsValid)
+                    {
+                        return;
+                    }
 
                     // Old file name
                     string oldNameFile = Path.GetFileName(FileUploadNewAvatar.FileName);
