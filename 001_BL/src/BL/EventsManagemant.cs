@@ -233,7 +233,6 @@ namespace BL
                 {
                     conn.Open();
                     sqlcomm.ExecuteNonQuery();
-                    conn.Close();
                 }
                 finally
                 {
@@ -258,7 +257,6 @@ namespace BL
                 {
                     conn.Open();
                     sqlcomm.ExecuteNonQuery();
-                    conn.Close();
                 }
                 finally
                 {

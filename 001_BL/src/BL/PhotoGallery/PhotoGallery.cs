@@ -164,7 +164,6 @@ namespace BL.PhotoGallery
                     listPhots.Add(guid.ToString() + "." + type);
                 }
                 dr.Close();
-                conn.Close();
 
                 return listPhots;
             }
