@@ -49,9 +49,11 @@ public class NewsTests
         Assert.Contains("images/default_event.png", new Browser().Get("Events/Event.aspx?id=" + id).Html);
         Assert.Equal(System.Net.HttpStatusCode.NotFound, admin.Status(image));
 
-        admin.Get("Admin/Events/EditAction.aspx?id=" + id).Submit("ButtonSave", ("FileUploadActionImage", Image()));
-        string newImage = Regex.Match(new Browser().Get("Events/Event.aspx?id=" + id).Html, "images/events/" + name + "/[0-9a-f-]{36}\\.png").Value;
+        admin.Get("Admin/Events/EditAction.aspx?id=" + id).Submit("ButtonSave", ("FileUploadActionImage", Image()), ("TextBoxDateActionEnd", ""));
+        string detail = new Browser().Get("Events/Event.aspx?id=" + id).Html, newImage = Regex.Match(detail, "images/events/" + name + "/[0-9a-f-]{36}\\.png").Value;
         Assert.Equal(System.Net.HttpStatusCode.OK, admin.Status(newImage));
+        Assert.Contains(">1. 3. 2027<", detail);
+        Assert.DoesNotContain(">2. 3. 2027<", detail);
     }
 
     [Fact]

@@ -128,6 +128,7 @@ namespace BL
             catch (SqlException ex)
             {
                 ErrLog.writeError(ex);
+                throw;
             }
 			finally
 			{

@@ -226,7 +226,7 @@ namespace BL
                 sqlcomm.Parameters.AddWithValue("@text", Text);
                 sqlcomm.Parameters.AddWithValue("@image", localName);
                 sqlcomm.Parameters.AddWithValue("@dateEvent", DateEventStart);
-                sqlcomm.Parameters.AddWithValue("@dateEventEnd", DateEventEnd);
+                sqlcomm.Parameters.AddWithValue("@dateEventEnd", DateEventEnd == DateTime.MinValue ? (object)DBNull.Value : DateEventEnd);
                 sqlcomm.Parameters.AddWithValue("@eventId", guid);
 
                 try
@@ -250,7 +250,7 @@ namespace BL
                 sqlcomm.Parameters.AddWithValue("@name", Name);
                 sqlcomm.Parameters.AddWithValue("@text", Text);
                 sqlcomm.Parameters.AddWithValue("@dateEvent", DateEventStart);
-                sqlcomm.Parameters.AddWithValue("@dateEventEnd", DateEventEnd);
+                sqlcomm.Parameters.AddWithValue("@dateEventEnd", DateEventEnd == DateTime.MinValue ? (object)DBNull.Value : DateEventEnd);
                 sqlcomm.Parameters.AddWithValue("@eventId", guid);
 
                 try
@@ -356,7 +356,7 @@ namespace BL
                 conn.Open();
                 sqlcomm.ExecuteNonQuery();
             }
-            catch (SqlException) { }
+            catch (SqlException) { throw; }
             finally
             {
                 conn.Close();
@@ -382,7 +382,7 @@ namespace BL
                 conn.Close();
                 return res;
             }
-            catch (SqlException) { }
+            catch (SqlException) { throw; }
             finally
             {
                 conn.Close();

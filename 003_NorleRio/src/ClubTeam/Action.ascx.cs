@@ -72,25 +72,29 @@ namespace NorleRio.Controls {
             SqlConnection conn = new SqlConnection(Database.getConnectionString());
             SqlCommand cmd = new SqlCommand(cmdstr, conn);
             cmd.Parameters.AddWithValue("@eventId", Request.QueryString["id"]);
-            conn.Open();
-            SqlDataReader reader = cmd.ExecuteReader();
-            while (reader.Read()) {
-                if (reader.IsDBNull(0) || reader.GetBoolean(0) == false)
-                    this.CheckBoxIsPublished.Checked = false;
-                else this.CheckBoxIsPublished.Checked = true;
-                this.TextBoxActionName.Text = reader.GetString(1);
-                this.LiteEditorControl.Content = reader.GetString(2);
-                string nameImage = reader.GetString(3);
-                if (nameImage != string.Empty) {
-                    this.FileUploadActionImage.Visible = false;
-                    ValidatorFileUpload.Visible = false;
-                    this.ButtonDeleteImage.Visible = true;
+            try {
+                conn.Open();
+                SqlDataReader reader = cmd.ExecuteReader();
+                while (reader.Read()) {
+                    if (reader.IsDBNull(0) || reader.GetBoolean(0) == false)
+                        this.CheckBoxIsPublished.Checked = false;
+                    else this.CheckBoxIsPublished.Checked = true;
+                    this.TextBoxActionName.Text = reader.GetString(1);
+                    this.LiteEditorControl.Content = reader.GetString(2);
+                    string nameImage = reader.GetString(3);
+                    if (nameImage != string.Empty) {
+                        this.FileUploadActionImage.Visible = false;
+                        ValidatorFileUpload.Visible = false;
+                        this.ButtonDeleteImage.Visible = true;
+                    }
+                    this.CalendarExt.SelectedDate = reader.GetDateTime(4);
+                    if (!reader.IsDBNull(5))
+                        this.CalendarExtender1.SelectedDate = reader.GetDateTime(5);
                 }
-                this.CalendarExt.SelectedDate = reader.GetDateTime(4);
-                if (!reader.IsDBNull(5))
-                    this.CalendarExtender1.SelectedDate = reader.GetDateTime(5);
             }
-            conn.Close();
+            finally {
+                conn.Close();
+            }
         }
 
         private void SetTimeOnCalender() {

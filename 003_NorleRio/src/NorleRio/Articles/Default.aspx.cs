@@ -33,8 +33,9 @@ namespace NorleRio
 
         protected void Page_Load(object sender, EventArgs e)
         {
-            // When no article ID will be redirect
-            if (Request.QueryString["id"] == null)
+            // When no valid article ID will be redirect
+            Guid articleId;
+            if (!Guid.TryParse(Request.QueryString["id"], out articleId))
             {
                 Response.Redirect(RedirectPath);
             }
@@ -47,7 +48,7 @@ namespace NorleRio
                 // SQL command
                 SqlCommand sqlCmd = new SqlCommand(sqlCmdString, conn);
                 // Add parameter string articleId
-                sqlCmd.Parameters.AddWithValue("@articleId", Guid.Parse(Request.QueryString["id"]));
+                sqlCmd.Parameters.AddWithValue("@articleId", articleId);
 
                 // Open connection
                 conn.Open();

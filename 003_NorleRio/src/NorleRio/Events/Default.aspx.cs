@@ -32,8 +32,9 @@ namespace NorleRio.Events
 
         protected void Page_Load(object sender, EventArgs e)
         {
-            // When no event ID will be redirect
-            if (Request.QueryString["id"] == null)
+            // When no valid event ID will be redirect
+            Guid eventId;
+            if (!Guid.TryParse(Request.QueryString["id"], out eventId))
             {
                 Response.Redirect(RedirectPath);
             }
@@ -46,7 +47,7 @@ namespace NorleRio.Events
                 // SQL command
                 SqlCommand sqlCmd = new SqlCommand(sqlCmdString, conn);
                 // Add parameter string eventId
-                sqlCmd.Parameters.AddWithValue("@eventId", Guid.Parse(Request.QueryString["id"]));
+                sqlCmd.Parameters.AddWithValue("@eventId", eventId);
 
                 // Open connection
                 conn.Open();
@@ -57,7 +58,7 @@ namespace NorleRio.Events
                 {
                     nameEventTmp = (string)reader["NameEvent"];
                     dateEventStartTmp = (DateTime)reader["DateEventStart"];
-                    dateEventEndTmp = (DateTime)reader["DateEventEnd"];
+                    dateEventEndTmp = reader["DateEventEnd"] as DateTime?;
                     textTmp = (string)reader["Text"];
                     imageTmp = (string)reader["Image"];
                 }
