@@ -53,6 +53,7 @@ public class ClubTests
 
         var other = Browser.Registered(Browser.NewName("guest")).Get("ClubTeam/Profile.aspx?CTProfile=" + club);
         Assert.DoesNotContain("ProfileChange.aspx", other.Html);
+        Assert.Contains(">Tom &amp; Jerry<", other.Get("ClubTeam/Profile.aspx?CTProfile=" + Uri.EscapeDataString("Tom & Jerry")).Html);
     }
 
     [Fact]

@@ -39,6 +39,7 @@ public class ProfileTests
 
         b.Get(change).Click("LinkButtonChangeDescription");
         b.Click("LinkButtonChangeDescription", ("LiteEditorControlDescription", "<b>Karate od roku 2001</b>"));
+        Assert.Contains("href=\"UserProfile.aspx?User=" + name + "\"", b.Html);
         Assert.Contains("<b>Karate od roku 2001</b>", b.Get("User/UserProfile.aspx?User=" + name).Html);
 
         b.Get(change).Click("LinkButtonPhotoGalleryAddPhoto").Submit("ButtonLoadNewFoto", ("FileUploadNewFoto", Image()));

@@ -84,18 +84,18 @@ namespace NorleRio
                                 Response.Redirect("~/ClubTeam/Profile.aspx?CTProfile=" + profileName);
                             }
                         }
-                        catch (SqlException exp)
+                        catch (SqlException)
                         {
-                            Response.Write(exp.StackTrace);
+                            throw;
                         }
                         finally
                         {
                             conn.Close();
                         }
                     }
-                    catch (SqlException exp)
+                    catch (SqlException)
                     {
-                        Response.Write(exp.StackTrace);
+                        throw;
                     }
                     finally
                     {

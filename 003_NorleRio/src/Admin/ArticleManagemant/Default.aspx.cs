@@ -25,7 +25,7 @@ namespace NorleRio.Admin.ArticleManagemant {
                 this.LabelCountArticles.Text = ((int)cmd.ExecuteScalar()).ToString();
             }
             catch (SqlException) {
-
+                throw;
             }
             finally {
                 conn.Close();

@@ -29,7 +29,7 @@ namespace NorleRio {
             if (user == null)
                 return;
             this.LabelUserName.Text = HttpUtility.HtmlEncode(user.UserName);
-            Page.Title += " " + HttpContext.Current.User.Identity.Name;
+            Page.Title += " " + HttpUtility.HtmlEncode(user.UserName);
         }
     }
 }

@@ -386,6 +386,7 @@ namespace NorleRio.User
             }
             catch (SqlException)
             {
+                throw;
             }
             finally
             {

@@ -60,8 +60,8 @@ namespace NorleRio.User {
                         description = reader.GetString(0); //popis uzivatele
                 }
             }
-            catch (SqlException excepti) {
-                Response.Write(excepti.StackTrace);
+            catch (SqlException) {
+                throw;
             }
             finally {
                 conn.Close();
@@ -104,9 +104,9 @@ namespace NorleRio.User {
                 else //jinak najde podle uziv. jmena a jmena avatara
                     profileImage.ImageUrl = "~/images/avatars/" + userName + "/" + AvatarImageName;
             }
-            catch (SqlException ex)
+            catch (SqlException)
             {
-                Response.Write(ex.StackTrace);
+                throw;
             }
             finally {
                 conn.Close();
