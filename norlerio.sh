@@ -23,7 +23,7 @@ free_port() {
 }
 
 build() {
-    dotnet build 003_NorleRio/NorleRio.csproj -nologo -v q
+    dotnet build NorleRio/NorleRio.csproj -nologo -v q
     dotnet build stubs/SqlServer/SqlServer.csproj -nologo -v q -o .run/sqlserver
 }
 
@@ -31,7 +31,8 @@ build() {
 serve() {
     local dir=$1 http=$2 fastcgi=$3 sql=$4
     mkdir -p "$dir/www" "$dir/tmp"
-    cp -a 003_NorleRio/src/NorleRio/. "$dir/www/"
+    cp -a NorleRio/. "$dir/www/"
+    rm -rf "$dir/www/obj"
     sed -i "s/127\.0\.0\.1,14330/127.0.0.1,$sql/" "$dir/www/web.config"
     dotnet .run/sqlserver/SqlServer.dll "$sql" "$dir/norlerio.db" "$dir/www/App_Data/NorleRio.sql" > "$dir/sqlserver.log" 2>&1 &
     pids+=($!)
