@@ -2,93 +2,61 @@ using System;
 using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
-using System.Data.SqlClient;
-
-// Diakritika
+using System.Text.RegularExpressions;
 using BL;
 
-namespace NorleRio.Events
-{
-    public class WebForm1 : System.Web.UI.Page
-    {
-        // Default Image
-        private const string ImagePathDefault = "~\\images\\default_event.png";
-        // Redirect when no event id or no event content
-        private const string RedirectPath = "~/Events/Default.aspx";
 
-        protected Image Image_Event;
-        protected Label Label_Date;
-        protected Label Label_Date_End;
-        protected Label Label_NameEvent;
-        protected Literal Literal_Event_Text;
+namespace NorleRio.Events {
+    public partial class WebForm2 : System.Web.UI.Page {
 
-        // Get event info
-        private SqlConnection conn = null;
-        private string nameEventTmp = null;
-        private DateTime? dateEventStartTmp = null;
-        private DateTime? dateEventEndTmp = null;
-        private string textTmp = null;
-        private string imageTmp = null;
+        #region Init Variables
+        private static string imagesPath = "~\\images\\events\\";
+        private static string imageDefaultPath = "~\\images\\default_event.png";
+        #endregion
 
-        protected void Page_Load(object sender, EventArgs e)
-        {
-            // When no valid event ID will be redirect
-            Guid eventId;
-            if (!Guid.TryParse(Request.QueryString["id"], out eventId))
-            {
-                Response.Redirect(RedirectPath);
+        protected void Page_Load(object sender, EventArgs e) {
+            this.DataBind();
+        }
+
+        /// <summary>
+        /// Saves z textu odstrani HTML/ASPX a orez esa na 650 znaku.
+        /// </summary>
+        /// <param name="Text">Plny text pro orez.</param>
+        public string GetLiteral(object Text) {
+            Text = StripHTML((string)Text);
+            if (Text.ToString().Length > 650)
+                return Text.ToString().Substring(0, 650) + "...";
+            else return Text.ToString();
+        }
+
+        /// <summary>
+        /// Zbavi definovany text vsech html a asp znacek
+        /// </summary>
+        /// <param name="str">Retezec pro zpracovni regularnim vyrazem.</param>
+        /// <returns>Retezec bez html znaku.</returns>
+        private string StripHTML(string str) {
+            try {
+                string pattern = "<.*?>";
+                return Regex.Replace(str, pattern, String.Empty);
             }
-
-            // Get event content:
-            using (conn = new SqlConnection(Database.getConnectionString()))
-            {
-                // String of sql commad - All event data
-                string sqlCmdString = "SELECT * FROM GetAllPublishedEvents WHERE EventId = @EventId";
-                // SQL command
-                SqlCommand sqlCmd = new SqlCommand(sqlCmdString, conn);
-                // Add parameter string eventId
-                sqlCmd.Parameters.AddWithValue("@eventId", eventId);
-
-                // Open connection
-                conn.Open();
-                // Return data
-                SqlDataReader reader = sqlCmd.ExecuteReader();
-                // Read data
-                while (reader.Read())
-                {
-                    nameEventTmp = (string)reader["NameEvent"];
-                    dateEventStartTmp = (DateTime)reader["DateEventStart"];
-                    dateEventEndTmp = reader["DateEventEnd"] as DateTime?;
-                    textTmp = (string)reader["Text"];
-                    imageTmp = (string)reader["Image"];
-                }
-                
-                // Close connection
-                conn.Close();
-
-                // Change title
-                Title = Title + " - " + nameEventTmp;
-
-                // If content is not set redirect
-                if (string.IsNullOrEmpty(nameEventTmp) && !dateEventStartTmp.HasValue && !dateEventEndTmp.HasValue)
-                {
-                    Response.Redirect(RedirectPath);
-                }
-
-                // When no image is set default image will be shown
-                if (!string.IsNullOrEmpty(imageTmp))
-                {
-                    Image_Event.ImageUrl = "~\\images\\events\\" + Diacritics.RemoveDiacritics(nameEventTmp) + "\\" + imageTmp;
-                }
-                else
-                {
-                    Image_Event.ImageUrl = ImagePathDefault;
-                }
-                Label_Date.Text = string.Format("{0:d. M. yyyy}", dateEventStartTmp);
-                Label_Date_End.Text = string.Format("{0:d. M. yyyy}", dateEventEndTmp);
-                Label_NameEvent.Text = nameEventTmp;
-                Literal_Event_Text.Text = textTmp;
+            catch {
+                return String.Empty;
             }
+        }
+
+        /// <summary>
+        /// Prevede datovy typ DateTime do daoveho formatu pro zobrazeni datumu pridani.
+        /// </summary>
+        /// <param name="Created">Datum vloni dle typu DateTime.</param>
+        /// <returns>Formatovane datum pro zobrazeni.</returns>
+        public static string GetDate(object Created) {
+            return string.Format("{0:d. MMMM yyyy}", (DateTime)Created);
+        }
+
+        public static string GetUrlImage(object nameEvent, object imageArticle) {
+            if (imageArticle == null || imageArticle.ToString() == string.Empty)
+                return imageDefaultPath;
+            else return imagesPath + Diacritics.RemoveDiacritics(nameEvent.ToString()) + "\\" + imageArticle.ToString();
         }
     }
 }
