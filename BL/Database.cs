@@ -44,7 +44,7 @@ namespace BL
 
                 while (dr.Read())
                 {
-                    guid = Guid.Parse(dr.GetSqlGuid(0).ToString());
+                    guid = dr.GetGuid(0);
                 }
                 dr.Close();
             }

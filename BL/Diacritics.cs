@@ -14,14 +14,14 @@ namespace BL
             
             for (int ich = 0; ich < stFormD.Length; ich++)
             {
-                UnicodeCategory uc = System.Globalization.CharUnicodeInfo.GetUnicodeCategory(stFormD[ich]);
-                if (uc != System.Globalization.UnicodeCategory.NonSpacingMark)
+                UnicodeCategory uc = CharUnicodeInfo.GetUnicodeCategory(stFormD[ich]);
+                if (uc != UnicodeCategory.NonSpacingMark)
                 {
                     sb.Append(stFormD[ich]);
                 }
             }
             //WERE: we add string replace, 'cause to print is not printed
-            return (sb.ToString().Normalize(NormalizationForm.FormC)).Replace(" ", "_");
+            return sb.ToString().Normalize(NormalizationForm.FormC).Replace(" ", "_");
         }
     }
 }

@@ -84,7 +84,6 @@ namespace BL
                     conn.Close(); return true;
                 }
             }
-            catch (SqlException) { throw; }
             finally
             {
                 conn.Close();
@@ -167,7 +166,6 @@ namespace BL
                 conn.Open();
                 sqlcomm.ExecuteNonQuery();
             }
-            catch (SqlException) { throw; }
             finally
             {
                 conn.Close();
@@ -299,7 +297,6 @@ namespace BL
                 conn.Open();
                 res = (string)sqlcomm.ExecuteScalar();
             }
-            catch (SqlException) { throw; }
             finally
             {
                 conn.Close();
@@ -356,7 +353,6 @@ namespace BL
                 conn.Open();
                 sqlcomm.ExecuteNonQuery();
             }
-            catch (SqlException) { throw; }
             finally
             {
                 conn.Close();
@@ -382,7 +378,6 @@ namespace BL
                 conn.Close();
                 return res;
             }
-            catch (SqlException) { throw; }
             finally
             {
                 conn.Close();

@@ -203,7 +203,7 @@ namespace BL
         }
         #endregion
 
-        #region string getUserDescript(string userName)
+        #region string getUserDescription(string userName)
         //===============================================
         /// <summary>
         /// Получить Description
@@ -239,7 +239,7 @@ namespace BL
         }
         #endregion
 
-        #region void setUserDescript(string desc, string userName)
+        #region void setUserDescription(string desc, string userName)
         //===============================================
         /// <summary>
         /// Вставить UserDescription

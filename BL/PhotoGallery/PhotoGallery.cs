@@ -63,8 +63,6 @@ namespace BL.PhotoGallery
             dFile.saveFileInWorkDirectory(photo, nameimageType);
             
             savePhotoToDatabase(guid, fileType);
-
-            return;
         }
 
         //=======================================================
@@ -156,7 +154,7 @@ namespace BL.PhotoGallery
                 SqlDataReader dr = scmd.ExecuteReader();
             
                 List<string> listPhots = new List<string>();
-                for (int i = 0; dr.Read(); i++)
+                while (dr.Read())
                 {
                     Guid guid = dr.GetGuid(0);
                     string type = dr.GetString(1);
@@ -192,14 +190,11 @@ namespace BL.PhotoGallery
             string model = "<ul>";
             string htmlUserName = System.Net.WebUtility.HtmlEncode(userName);
 
-            string nameFileWhithExtansion;
             foreach (string namePhoto in namesPhots)
             {
-                nameFileWhithExtansion = namePhoto;
-
                 model += "<li>";
-                model += "<a href=\"../images/photos/" + htmlUserName + "/" + nameFileWhithExtansion + "\">";
-                model += "<img src=\"../images/photos/" + htmlUserName + "/" + nameFileWhithExtansion + "\" ";
+                model += "<a href=\"../images/photos/" + htmlUserName + "/" + namePhoto + "\">";
+                model += "<img src=\"../images/photos/" + htmlUserName + "/" + namePhoto + "\" ";
                 model += "width=\""+imgSize+"\" height=\""+imgSize+"\" ";
                 model += "alt=\"" + htmlUserName + "\" />";
                 model += "</a>";
@@ -211,10 +206,6 @@ namespace BL.PhotoGallery
 
             return model;
         }
-
-        #endregion
-        //#################################################################################
-        #region other
 
         #endregion
         //#################################################################################
