@@ -74,9 +74,6 @@ namespace NorleRio.ClubTeam {
                 if (styleMA != null)
                     this.LabelStyle.Text = styleMA;
             }
-            catch (SqlException) {
-                throw;
-            }
             finally {
                 conn.Close();
             }

@@ -357,10 +357,6 @@ namespace NorleRio.ClubTeam
                     conn.Open();
                     command.ExecuteNonQuery();
                 }
-                catch (SqlException)
-                {
-                    throw;
-                }
                 finally
                 {
                     conn.Close();
@@ -404,10 +400,6 @@ namespace NorleRio.ClubTeam
             {
                 conn.Open();
                 command.ExecuteNonQuery();
-            }
-            catch (SqlException)
-            {
-                throw;
             }
             finally
             {

@@ -99,10 +99,10 @@ namespace NorleRio.Controls {
 
         private void SetTimeOnCalender() {
             try {
-                this.CalendarExt.SelectedDate = Convert.ToDateTime((string)this.TextBoxDateActionStart.Text);
+                this.CalendarExt.SelectedDate = Convert.ToDateTime(this.TextBoxDateActionStart.Text);
             }
             catch (FormatException) {
-                string item = (string)this.TextBoxDateActionStart.Text;
+                string item = this.TextBoxDateActionStart.Text;
                 string tmp = string.Empty;
                 int[] datum = new int[3];
                 int i = 0;
@@ -121,10 +121,10 @@ namespace NorleRio.Controls {
                 this.CalendarExt.SelectedDate = dd;
             }
             try {
-                this.CalendarExtender1.SelectedDate = Convert.ToDateTime((string)this.TextBoxDateActionEnd.Text);
+                this.CalendarExtender1.SelectedDate = Convert.ToDateTime(this.TextBoxDateActionEnd.Text);
             }
             catch (FormatException) {
-                string item = (string)this.TextBoxDateActionEnd.Text;
+                string item = this.TextBoxDateActionEnd.Text;
                 //datum konce akce neni vyplneno
                 if (item == string.Empty)
                     return;
@@ -209,9 +209,7 @@ namespace NorleRio.Controls {
                     actionManagemant.addEvent(TextBoxActionName.Text, LiteEditorControl.Content, null, string.Empty, CalendarExt.SelectedDate.GetValueOrDefault(), CalendarExtender1.SelectedDate.GetValueOrDefault());
                 }
                 if (TypeEvents.Edit == typeEvents) {
-                    string myNewGuid = Request.QueryString["id"];
-                    Guid myGuid = Guid.Parse(myNewGuid);
-                    actionManagemant.changeEvent(myGuid, TextBoxActionName.Text, LiteEditorControl.Content, null, string.Empty, CalendarExt.SelectedDate.GetValueOrDefault(), CalendarExtender1.SelectedDate.GetValueOrDefault(), CheckBoxIsPublished.Checked);
+                    actionManagemant.changeEvent(Guid.Parse(Request.QueryString["id"]), TextBoxActionName.Text, LiteEditorControl.Content, null, string.Empty, CalendarExt.SelectedDate.GetValueOrDefault(), CalendarExtender1.SelectedDate.GetValueOrDefault(), CheckBoxIsPublished.Checked);
                 }
             }
             return true;

@@ -53,10 +53,10 @@ namespace NorleRio.Events {
             return string.Format("{0:d. MMMM yyyy}", (DateTime)Created);
         }
 
-        public static string GetUrlImage(object nameEvent, object imageArticle) {
-            if (imageArticle == null || imageArticle.ToString() == string.Empty)
+        public static string GetUrlImage(object nameEvent, object imageEvent) {
+            if (imageEvent == null || imageEvent.ToString() == string.Empty)
                 return imageDefaultPath;
-            else return imagesPath + Diacritics.RemoveDiacritics(nameEvent.ToString()) + "\\" + imageArticle.ToString();
+            else return imagesPath + Diacritics.RemoveDiacritics(nameEvent.ToString()) + "\\" + imageEvent.ToString();
         }
     }
 }

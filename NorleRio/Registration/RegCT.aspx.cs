@@ -38,8 +38,7 @@ namespace NorleRio
                         return;
                     }
 
-                    char[] charsProfileName = profileName.ToCharArray();
-                    foreach (char c in charsProfileName)
+                    foreach (char c in profileName)
                     {
                         if (!(char.IsWhiteSpace(c) || char.IsNumber(c) || char.IsLetter(c)))
                         {
@@ -84,18 +83,10 @@ namespace NorleRio
                                 Response.Redirect("~/ClubTeam/Profile.aspx?CTProfile=" + profileName);
                             }
                         }
-                        catch (SqlException)
-                        {
-                            throw;
-                        }
                         finally
                         {
                             conn.Close();
                         }
-                    }
-                    catch (SqlException)
-                    {
-                        throw;
                     }
                     finally
                     {

@@ -60,9 +60,6 @@ namespace NorleRio.User {
                         description = reader.GetString(0); //popis uzivatele
                 }
             }
-            catch (SqlException) {
-                throw;
-            }
             finally {
                 conn.Close();
             }
@@ -84,7 +81,7 @@ namespace NorleRio.User {
             SqlParameter paramUserName = new SqlParameter("@UserName", System.Data.SqlDbType.NVarChar, 256);
             string userName = Request.QueryString["User"];
             paramUserName.Value = userName; //nastavi URL. parametr
-            SqlCommand cmd = new SqlCommand("SELECT Avatar as Avatar FROM aspnet_Users WHERE UserName = @UserName", conn);
+            SqlCommand cmd = new SqlCommand("SELECT Avatar FROM aspnet_Users WHERE UserName = @UserName", conn);
             cmd.Parameters.Add(paramUserName);
             try
             {
@@ -103,10 +100,6 @@ namespace NorleRio.User {
                 }
                 else //jinak najde podle uziv. jmena a jmena avatara
                     profileImage.ImageUrl = "~/images/avatars/" + userName + "/" + AvatarImageName;
-            }
-            catch (SqlException)
-            {
-                throw;
             }
             finally {
                 conn.Close();

@@ -189,11 +189,11 @@ namespace NorleRio.User
                     string imageFormat = string.Empty;
 
                     // Char with point
-                    bool tmpFormat = false;
+                    bool pointFound = false;
 
                     foreach (char chr in oldNameFile)
                     {
-                        if(tmpFormat)
+                        if(pointFound)
                         {
                             if(chr != '.')
                             {
@@ -205,7 +205,7 @@ namespace NorleRio.User
                         {
                             if(chr == '.')
                             {
-                                tmpFormat = true;
+                                pointFound = true;
                             }
                         }
                     }
@@ -244,8 +244,7 @@ namespace NorleRio.User
         private bool isUserAvatarImage(string avatarPath)
         {
             // Check if is avatar in directory
-            string images = HttpContext.Current.User.Identity.Name;
-            string newAvatarPath = avatarPath + images;
+            string newAvatarPath = avatarPath + HttpContext.Current.User.Identity.Name;
             if (Directory.GetFiles(Server.MapPath(newAvatarPath)) != null)
             {
                 return true;
@@ -383,10 +382,6 @@ namespace NorleRio.User
                 {
                     res = true;
                 }
-            }
-            catch (SqlException)
-            {
-                throw;
             }
             finally
             {

@@ -24,9 +24,6 @@ namespace NorleRio.Admin.ArticleManagemant {
                 conn.Open();
                 this.LabelCountArticles.Text = ((int)cmd.ExecuteScalar()).ToString();
             }
-            catch (SqlException) {
-                throw;
-            }
             finally {
                 conn.Close();
             }

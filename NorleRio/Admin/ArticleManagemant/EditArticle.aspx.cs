@@ -13,12 +13,12 @@ namespace NorleRio.Admin.ArticleManagemant
     {
         protected void Page_Load(object sender, EventArgs e)
         {
-            string isArticle = Request.QueryString["id"];
+            string id = Request.QueryString["id"];
 
-            if (isArticle != null)
+            if (id != null)
             {
                 this.controlArticleEdit.init(720, 500, TypeManagemant.Edit);
-                this.controlArticleEdit.editArticle(Guid.ParseExact(isArticle, "D"));
+                this.controlArticleEdit.editArticle(Guid.ParseExact(id, "D"));
             }
         }
     }
