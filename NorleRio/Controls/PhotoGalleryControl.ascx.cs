@@ -49,10 +49,10 @@ namespace NorleRio.Controls
             headContentScript.Attributes.Add("type", "text/javascript");
             headContentScript.Attributes.Add("src", "../js/jquery.js");
 
-            HtmlGenericControl headContentScript1 = new HtmlGenericControl();
-            headContentScript1.TagName = "script";
-            headContentScript1.Attributes.Add("type", "text/javascript");
-            headContentScript1.Attributes.Add("src", "../js/gallery/jquery.lightbox-0.5.js");
+            HtmlGenericControl headContentLightboxScript = new HtmlGenericControl();
+            headContentLightboxScript.TagName = "script";
+            headContentLightboxScript.Attributes.Add("type", "text/javascript");
+            headContentLightboxScript.Attributes.Add("src", "../js/gallery/jquery.lightbox-0.5.js");
 
             HtmlGenericControl headContentStyle = new HtmlGenericControl();
             headContentStyle.TagName = "link";
@@ -62,7 +62,7 @@ namespace NorleRio.Controls
             headContentStyle.Attributes.Add("media", "screen");
 
             this.Page.Header.Controls.Add(headContentScript);
-            this.Page.Header.Controls.Add(headContentScript1);
+            this.Page.Header.Controls.Add(headContentLightboxScript);
             this.Page.Header.Controls.Add(headContentStyle);
         }
     }
